@@ -64,18 +64,18 @@ namespace SegnaFattureInviate
                 ProjectData.ClearProjectError();
             }
         }
+        // Percorso del database Access
+        private const string percorsoDatabase = @"C:\Percorso\Al\Tuodb.mdb";
+
+        // Stringa di connessione
+        private const string connectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + percorsoDatabase + ";User Id=admin;Password=;";
+
         /// <summary>
         /// Sample routine for an Access database: it inserts fixed values, lists the rows and flags
         /// the names that match.
         /// </summary>
         public static void AssegnaInviat(string NOmeFile)
         {
-            // Percorso del database Access
-            string percorsoDatabase = @"C:\Percorso\Al\Tuodb.mdb";
-
-            // Stringa di connessione
-            string connectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + percorsoDatabase + ";User Id=admin;Password=;";
-
             // Inserimento di dati
             using (System.Data.OleDb.OleDbConnection connection = new System.Data.OleDb.OleDbConnection(connectionString))
             {

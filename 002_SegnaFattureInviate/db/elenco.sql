@@ -1,0 +1,1 @@
+CREATE TABLE elenco (nome VARCHAR(255), mese INTEGER, anno INTEGER, inviata BIT);
