@@ -29,6 +29,8 @@ namespace Tests
                 RedirectStandardOutput = true,
             };
             info.EnvironmentVariables.Remove("DISPLAY");
+            // As on Windows, whose ANSI code page isn't UTF-8, the system's default encoding isn't UTF-8.
+            info.EnvironmentVariables["LC_ALL"] = "C";
             using (var processo = Process.Start(info))
             {
                 string uscita = processo.StandardOutput.ReadToEnd();

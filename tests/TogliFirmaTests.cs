@@ -20,7 +20,7 @@ namespace Tests
         [Fact]
         public void ScriveLXmlSenzaFirma()
         {
-            Assert.Equal("<?xml version=\"1.0\" encoding=\"UTF-8\"?><FatturaElettronica versione=\"FPR12\"/>", Estrai("IT01234567890_00001.xml.p7m"));
+            Assert.Equal("<?xml version=\"1.0\" encoding=\"UTF-8\"?><FatturaElettronica versione=\"FPR12\"><Descrizione>Caffè, città</Descrizione></FatturaElettronica>", Estrai("IT01234567890_00001.xml.p7m"));
         }
 
         [Theory]

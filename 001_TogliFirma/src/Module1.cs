@@ -28,7 +28,7 @@ namespace TogliFirma
 				cms.Decode(fileBytes); // cms is of type SignedCms
 				byte[] documentBytes = cms.ContentInfo.Content;
 				//cerchiamo la posizione del primo "<"
-				string Han = System.Text.Encoding.Default.GetString(documentBytes);
+				string Han = System.Text.Encoding.UTF8.GetString(documentBytes);
 				string Documento = "";
 				int k;
 				for (k = 1; k <= Strings.Len(Han); k++)
