@@ -2,8 +2,6 @@ using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
 using System;
 using System.Runtime.CompilerServices;
-using System.Text;
-using TogliFirma;
 namespace TogliFirma
 {
 	/// <summary>
@@ -22,7 +20,7 @@ namespace TogliFirma
 				//https://docs.microsoft.com/en-us/dotnet/api/system.security.cryptography.pkcs.signedcms?view=netframework-4.5.2
 				//algoritmo semplificato per estrarre la parte del file principale senza la firma digitale
 				//quindi ipotizza che il primo carattere di "<" sia il primo carattere dell'xml
-				string NomeFile = My.MyProject.Application.CommandLineArgs[0].ToString();
+				string NomeFile = My.MyProject.Application.CommandLineArgs[0];
 				var fileBytes = My.MyProject.Computer.FileSystem.ReadAllBytes(NomeFile);
 				var cms = new System.Security.Cryptography.Pkcs.SignedCms();
 				cms.Decode(fileBytes); // cms is of type SignedCms
@@ -51,12 +49,8 @@ namespace TogliFirma
 				if (Operators.CompareString(FileSystem.Dir("C:\\ZenneMex\\temp", FileAttribute.Directory), "", false) == 0)
 					FileSystem.MkDir("C:\\ZenneMex\\temp");
 				var FileScrittura = new System.IO.StreamWriter("C:\\ZenneMex\\temp\\" + nomeXml);
-
-				{
-					var withBlock = FileScrittura;
-					withBlock.Write(Documento);
-					withBlock.Close();
-				}
+				FileScrittura.Write(Documento);
+				FileScrittura.Close();
 			}
 			catch (Exception ex)
 			{
