@@ -26,18 +26,18 @@ namespace TogliFirma
 				cms.Decode(fileBytes); // cms is of type SignedCms
 				byte[] documentBytes = cms.ContentInfo.Content;
 				//cerchiamo la posizione del primo "<"
-				string Han = System.Text.Encoding.UTF8.GetString(documentBytes);
+				string Contenuto = System.Text.Encoding.UTF8.GetString(documentBytes);
 				string Documento = "";
 				int k;
-				for (k = 1; k <= Strings.Len(Han); k++)
+				for (k = 1; k <= Strings.Len(Contenuto); k++)
 				{
 					// Uses 1-based VB string functions; if no "<" exists the loop ends with k =
 					// Len+1, so Mid returns an empty string and an empty file is written.
-					if (Operators.CompareString(Strings.Mid(Han, k, 1), "<", false) == 0)
+					if (Operators.CompareString(Strings.Mid(Contenuto, k, 1), "<", false) == 0)
 						break;
 				}
 
-				Documento = Strings.Mid(Han, k);
+				Documento = Strings.Mid(Contenuto, k);
 
 				//----------------------scriviamo in folder temporaneo----------------
 				string nomeXml;
