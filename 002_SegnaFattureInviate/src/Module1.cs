@@ -24,13 +24,11 @@ namespace SegnaFattureInviate
                 // year are meant to matter.
                 byte Tipo = Conversions.ToByte(args[1]);
                 DateTime MeseAnno = Conversions.ToDate(args[2]);
-                string NomeFileRisultato;
-                NomeFileRisultato = FileRiferimento;
                 // Dir returns an empty string when no file matches, so a missing archive ends the
                 // run quietly, with no console line and no message box.
-                if (FileSystem.Dir(NomeFileRisultato, FileAttribute.Archive) != "")
+                if (FileSystem.Dir(FileRiferimento, FileAttribute.Archive) != "")
                 {
-                    using (ZipArchive archive = ZipFile.OpenRead(NomeFileRisultato))
+                    using (ZipArchive archive = ZipFile.OpenRead(FileRiferimento))
                     {
                         foreach (ZipArchiveEntry entry in archive.Entries)
                         {
