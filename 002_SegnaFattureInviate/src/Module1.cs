@@ -72,7 +72,7 @@ namespace SegnaFattureInviate
         /// Sample routine for an Access database: it inserts fixed values, lists the rows and flags
         /// the names that match.
         /// </summary>
-        public static void AssegnaInviat(string NOmeFile)
+        public static void AssegnaInviat(string NomeFile)
         {
             // Inserimento di dati
             using (System.Data.OleDb.OleDbConnection connection = new System.Data.OleDb.OleDbConnection(connectionString))
